@@ -212,9 +212,15 @@ namespace TELVANO
         // 获取当前运行的进程
         private Dictionary<int, string> GetRunningProcesses()
         {
-            // Keyed by PID, which is unique among running processes, so ToDictionary does not hit
+            // Keyed by PID, which is unique among running processes, so Add does not hit
             // duplicate keys.
-            return Process.GetProcesses().ToDictionary(p => p.Id, p => p.ProcessName);
+            var processes = new Dictionary<int, string>();
+            foreach (var p in Process.GetProcesses())
+            {
+                // Mono 在取进程名时才读 /proc，列出后已退出的进程会抛出 InvalidOperationException，跳过它
+                try { processes.Add(p.Id, p.ProcessName); } catch (InvalidOperationException) { }
+            }
+            return processes;
         }
 
         /// <summary>
@@ -294,7 +300,7 @@ namespace TELVANO
                 foreach (var node in existingNodesCopy)
 
                 {
-                    if (node.pid != null)
+                    if (node.pid != null && node.pid.Count > 0)
 
                     {
                         var ks = new ConcurrentBag<int>();
