@@ -6,6 +6,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace TELVANO
@@ -22,9 +23,7 @@ namespace TELVANO
 
     public class AlertForm : Form
     {
-        private readonly Timer closeTimer = new Timer();
-
-        private AlertForm(string message, int seconds)
+        private AlertForm(string message)
         {
             Text = message;
             FormBorderStyle = FormBorderStyle.None;
@@ -35,25 +34,18 @@ namespace TELVANO
             Size = new Size(320, 48);
             Controls.Add(new PictureBox { Image = Properties.Resources.i, SizeMode = PictureBoxSizeMode.Zoom, Location = new Point(10, 8), Size = new Size(32, 32) });
             Controls.Add(new Label { Text = message, ForeColor = Color.DarkOrange, Font = new Font(Font.FontFamily, 11f, FontStyle.Bold), TextAlign = ContentAlignment.MiddleLeft, Location = new Point(50, 0), Size = new Size(260, 48) });
-            closeTimer.Interval = seconds * 1000;
-            closeTimer.Tick += (s, e) => Close();
         }
 
         public static void ShowAlert(string message, AlertType type, int seconds, ShowDirection direction)
         {
-            var alert = new AlertForm(message, seconds);
+            var alert = new AlertForm(message);
             // 顶部居中，排在已显示的提示下方
             Rectangle area = Screen.PrimaryScreen.WorkingArea;
             int shown = Application.OpenForms.OfType<AlertForm>().Count();
             alert.Location = new Point(area.Left + (area.Width - alert.Width) / 2, area.Top + 10 + shown * (alert.Height + 6));
             alert.Show();
-            alert.closeTimer.Start();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing) closeTimer.Dispose();
-            base.Dispose(disposing);
+            // 到时交给提示窗口自己的线程关闭
+            Task.Delay(seconds * 1000).ContinueWith(t => alert.BeginInvoke(new Action(alert.Close)));
         }
     }
 }
