@@ -334,36 +334,21 @@ namespace TELVANO
                                 else
                                 {
                                     Console.WriteLine($"Process {childPid} is not a child of process {parentPid}.");
-                                    // For a listed program the first non-child comparison already
-                                    // sends it to ApplyProxy with no node, which picks a free
-                                    // slot, and returns.
-                                    if (satad)
-                                    {
-                                        _ = Task.Run(() => SK5Process.ApplyProxy(childpid, form1, null));
-
-                                        return found;
-                                    }
                                 }
 
                             } 
                             
                         }
                     }
-                    else
-                    {
-                        // A node that serves no PIDs yet cannot be a parent, so a listed program
-                        // goes straight to slot allocation; with an empty node list nothing is
-                        // applied.
-                        if (satad)
-                        {
-                            _ = Task.Run(() => SK5Process.ApplyProxy(childpid, form1, null));
-
-                            return found;
-                        }
-                    }
 
                 }
             
+            }
+            // A listed program that is no child of any served PID goes to ApplyProxy with no node,
+            // which picks a free slot; with an empty node list nothing is applied.
+            if (satad && existingNodesCopy.Count > 0)
+            {
+                _ = Task.Run(() => SK5Process.ApplyProxy(childpid, form1, null));
             }
 
             return found;

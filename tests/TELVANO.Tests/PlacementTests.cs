@@ -14,8 +14,11 @@ namespace TELVANO.Tests
             var p1 = Ui.StartListed("read");
             Ui.WaitFor(() => Ui.NodeOf(p1.Id) == first, "第一个进程进节点1");
             Ui.WaitFor(() => Ui.Cell(Ui.Form.listView1, 0, 2) == "1", "节点1在线为1");
-            var p2 = Ui.StartListed("read");
+            var p2 = Ui.StartListed("read; $BASH -c read; read");
             Ui.WaitFor(() => Ui.NodeOf(p2.Id) == second, "第二个进程进节点2");
+            // 列表中的程序由节点2的进程启动：跟随父进程进节点2，不占位置
+            p2.StandardInput.WriteLine();
+            Ui.WaitFor(() => second.pid.Count == 2, "列表中的子进程跟随节点2的父进程");
 
             Properties.Settings.Default.DisableLocal = true;
             var p3 = Ui.StartListed("read");
