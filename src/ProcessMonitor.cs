@@ -189,8 +189,8 @@ namespace TELVANO
                 foreach (var process in closedProcesses)
                 {
                     Console.WriteLine($"已关闭的进程: {process.Value} (PID: {process.Key})");
-                    
-                    
+                    lock (childPids)
+                    {
                         // Inherited PIDs are removed with false so the node's online count is not
                         // lowered for a PID that never raised it.
                         if (childPids.Contains(process.Key))
@@ -202,7 +202,7 @@ namespace TELVANO
                         {
                             _ = Task.Run(() => SK5Process.DeleteProxy(process.Key, form1, true));
                         }
-                    
+                    }
                 }
                 previousProcessIds = currentProcesses;
                 await Task.Delay(369); // 定义定时器间隔时间
@@ -321,7 +321,7 @@ namespace TELVANO
                                         // childPids is what later makes DeleteProxy skip the
                                         // online decrement.
                                         _ = Task.Run(() => SK5Process.ApplyProxy(childPid, form1, node));
-                                        childPids.Add(childPid);
+                                        lock (childPids) childPids.Add(childPid);
                                     }
                                     catch (Exception wc)
                                     {
