@@ -3,7 +3,8 @@
  * count and PID list in step. ApplyProxy either attaches an inherited child to its parent's node
  * without using a slot, or finds a node with a free slot, by emulator number in mode 1 or
  * first-fit otherwise, optionally fetching a new node from the API when all slots are full.
- * DeleteProxy undoes a rule when a process exits and, in API auto-add mode 3, drops the node.
+ * DeleteProxy undoes a rule when a process exits and, in API auto-add mode 3, drops the node once
+ * it serves no process.
  * Helpers read command lines through WMI, manage outbound firewall block rules with netsh, and
  * show warnings on the main form's thread.
  */
@@ -260,11 +261,12 @@ namespace TELVANO
                                 node.pid.Remove(pid);
 
                                 Console.WriteLine("删除代理结果: : " + true.ToString());
-                                if (Properties.Settings.Default.Apiautoadd && Properties.Settings.Default.ProxyMode == 3)
+                                if (Properties.Settings.Default.Apiautoadd && Properties.Settings.Default.ProxyMode == 3 && node.pid.Count == 0)
                                 {
                                     // In auto-add mode 3 the node is dropped from the list once
-                                    // the PID is removed; the break below ends the foreach before
-                                    // the changed list is enumerated again, which would throw.
+                                    // its last PID is removed; the break below ends the foreach
+                                    // before the changed list is enumerated again, which would
+                                    // throw.
                                     Node.existingNodes.Remove(node);
                                     Node.RefreshListViews1(form1.listView1);
                                     Node.RefreshListViews2(form1.listView2);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -69,11 +70,19 @@ namespace TELVANO.Tests
             Properties.Settings.Default.Apiautoadd = true;
             answers.Enqueue("5.6.7.8:3128");
 
-            var p = Ui.StartListed("read");
+            var p = Ui.StartListed("read; sleep 60; read");
             Ui.WaitFor(() => Ui.NodeOf(p.Id) != null, "从API取到的节点接收进程");
             Node fetched = Ui.NodeOf(p.Id);
             Assert.Equal(("5.6.7.8", 3128, "apiuser", "apipass", 1), (fetched.IpAddress, fetched.Port, fetched.Account, fetched.Password, fetched.online));
             Ui.WaitFor(() => Ui.Run(() => Ui.Form.listView2.Items.Count) == 2, "节点出现在列表");
+
+            // 子进程先退出：节点仍为父进程所用，留在列表中
+            p.StandardInput.WriteLine();
+            Ui.WaitFor(() => fetched.pid.Count == 2, "子进程跟随父进程");
+            int child = fetched.pid.Single(id => id != p.Id);
+            System.Diagnostics.Process.GetProcessById(child).Kill();
+            Ui.WaitFor(() => Ui.NodeOf(child) == null, "子进程退出后删除");
+            Assert.Contains(fetched, Node.existingNodes);
 
             p.Kill();
             Ui.WaitFor(() => !Node.existingNodes.Contains(fetched), "进程退出后删除节点");
