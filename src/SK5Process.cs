@@ -190,14 +190,14 @@ namespace TELVANO
                                         // Stores the program's full path once in
                                         // Form1.form1_fullPath.
                                         string fullPath = ProcessInfo.GetProcessName(pid);
-                                        if(fullPath != null)
+                                        if(fullPath != null && Form1.form1_fullPath != null)
                                         {
                                             if (!Form1.form1_fullPath.Contains(fullPath))
                                             {
                                                 Form1.form1_fullPath.Add(fullPath);
                                             }
                                         }
-                                        else
+                                        else if (fullPath != null)
                                         {
                                               Form1.form1_fullPath = new List<string> { fullPath };
                                         }
