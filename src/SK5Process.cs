@@ -324,6 +324,7 @@ namespace TELVANO
             checkProcess.Start();
             string output = checkProcess.StandardOutput.ReadToEnd();
             checkProcess.WaitForExit();
+            checkProcess.Dispose();
 
             // 如果是添加规则并且规则已存在，或者是删除规则并且规则不存在，则不执行任何操作
             bool ruleExists = output.Contains($"Block {programName}");
@@ -356,6 +357,7 @@ namespace TELVANO
             Process firewallProcess = new Process() { StartInfo = info };
             firewallProcess.Start();
             firewallProcess.WaitForExit();
+            firewallProcess.Dispose();
         }
 
 
