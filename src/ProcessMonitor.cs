@@ -300,7 +300,7 @@ namespace TELVANO
                 foreach (var node in existingNodesCopy)
 
                 {
-                    if (node.pid != null && node.pid.Count > 0)
+                    if (node.pid != null)
 
                     {
                         var ks = new ConcurrentBag<int>();
