@@ -1,7 +1,7 @@
 /*
  * Tracks which programs each proxy node serves and how much traffic they use. A 369 ms polling
  * loop diffs the process list against the previous snapshot. New processes whose names match the
- * configured list, or whose parent already sits on a node, go to parentl and then to
+ * configured list, or whose parent already sits on a node, go to AssignToNode and then to
  * SK5Process.ApplyProxy; closed processes go to SK5Process.DeleteProxy. A separate timer sums
  * per-PID counters from nfapi2.dll into each node's data string. Both paths take Node._lock before
  * touching node PID lists, and the static childPids set tells DeleteProxy which PIDs were
@@ -66,8 +66,8 @@ namespace TELVANO
             // 使用 _ = 明确表示此调用是异步操作的一部分，并且不需要等待
             _ = Task.Run(() =>
             {
-                // Same lock that parentl, ApplyProxy's child path and DeleteProxy hold, so PID
-                // lists are not changed mid-sum.
+                // Same lock that AssignToNode, ApplyProxy's child path and DeleteProxy hold, so
+                // PID lists are not changed mid-sum.
                 lock (Node._lock)
                 {
                     bool found = false;
@@ -160,9 +160,9 @@ namespace TELVANO
                     // of some names in the default list.
                     if (processNames.Contains(process.Value + ".dll") || processNames.Contains(process.Value + ".exe") || processNames.Contains(process.Value) || processNames.Contains(process.Value + ".bat"))
                     {
-                        // true marks a listed program: parentl gives it a slot of its own if it is
-                        // not a child of a served PID.
-                        var isChild = Task.Run(() => parentl(process.Key, form1,true));
+                        // true marks a listed program: AssignToNode gives it a slot of its own if it
+                        // is not a child of a served PID.
+                        var isChild = Task.Run(() => AssignToNode(process.Key, form1,true));
                         Console.WriteLine($"匹配的新进程: {process.Value}, PID: {process.Key}");
                         continue;
                     }
@@ -172,7 +172,7 @@ namespace TELVANO
                         {
                             // Unlisted processes are checked too, but only get a proxy when their
                             // parent is already on a node.
-                            var isChild = Task.Run(() => parentl(process.Key, form1,false));
+                            var isChild = Task.Run(() => AssignToNode(process.Key, form1,false));
                         }
                         catch (Exception ex)
                         {
@@ -289,7 +289,7 @@ namespace TELVANO
         /// Runs on the thread pool and returns true only when childpid was found under a served PID
         /// and handed to ApplyProxy with that node.
         /// </summary>
-        public static bool parentl(int childpid, object form1,bool satad)
+        public static bool AssignToNode(int childpid, object form1,bool isListed)
         {
             // Enumerates a copy of the node list taken before the lock, so removals elsewhere do
             // not break this loop.
@@ -346,7 +346,7 @@ namespace TELVANO
             }
             // A listed program that is no child of any served PID goes to ApplyProxy with no node,
             // which picks a free slot; with an empty node list nothing is applied.
-            if (satad && existingNodesCopy.Count > 0)
+            if (isListed && existingNodesCopy.Count > 0)
             {
                 _ = Task.Run(() => SK5Process.ApplyProxy(childpid, form1, null));
             }
