@@ -38,16 +38,16 @@ namespace TELVANO
         /// come from a node.
         /// </summary>
         [DllImport("nfapi2.dll", CallingConvention = CallingConvention.StdCall)]
-        private static extern bool AddProxy(int type, int pid, [MarshalAs(UnmanagedType.BStr)] string ip, int port, [MarshalAs(UnmanagedType.BStr)] string nser, [MarshalAs(UnmanagedType.BStr)] string passw, int mode);
+        private static extern bool AddProxy(int type, int pid, [MarshalAs(UnmanagedType.BStr)] string ip, int port, [MarshalAs(UnmanagedType.BStr)] string user, [MarshalAs(UnmanagedType.BStr)] string password, int mode);
 
         [DllImport("nfapi2.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern bool DelteProxy(int pid);
 
         /// <summary>
         /// async void: callers cannot await it and exceptions are only caught by the outer try;
-        /// chil is the parent's node for an inherited child, or null to allocate a slot.
+        /// parentNode is the parent's node for an inherited child, or null to allocate a slot.
         /// </summary>
-        public static async void ApplyProxy(int pid, object obj, Node chil)
+        public static async void ApplyProxy(int pid, object obj, Node parentNode)
 
         {
             try
@@ -58,17 +58,17 @@ namespace TELVANO
                 // Slots in use across all nodes; each node holds at most win_number processes.
                 int total = Node.existingNodes.Sum(node => node.online);
 
-                if (chil != null)
+                if (parentNode != null)
                 {
                     // Waiting on Result blocks this thread until the native call returns.
-                    var task = Task.Run(() => AddProxy(1, pid, chil.IpAddress, chil.Port, chil.Account, chil.Password, 3));
+                    var task = Task.Run(() => AddProxy(1, pid, parentNode.IpAddress, parentNode.Port, parentNode.Account, parentNode.Password, 3));
                     if (task.Result)
                     {
                         lock (Node._lock)
                         {
                             // Only the PID list grows here; online is not raised, so children
                             // never take a slot.
-                            chil.pid.Add(pid);
+                            parentNode.pid.Add(pid);
                         }
 
                         Console.WriteLine("子进程代理结果: : " + task.Result.ToString());
@@ -127,8 +127,8 @@ namespace TELVANO
                                     simnumber = Regex.Replace(simnumber, @"[^0-9]+", "");
                                     // A node lists the emulator numbers it accepts separated by
                                     // '-'; "1-3-5" accepts 3.
-                                    string[] test = node.SimulatorNumber.Split('-');
-                                    if (test.Contains(simnumber))
+                                    string[] acceptedNumbers = node.SimulatorNumber.Split('-');
+                                    if (acceptedNumbers.Contains(simnumber))
                                     {
 
                                         var task = Task.Run(() => AddProxy(1, pid, node.IpAddress, node.Port, node.Account, node.Password, 3));
@@ -234,10 +234,10 @@ namespace TELVANO
         }
 
         /// <summary>
-        /// Removes the rule for an exited PID from the first node that lists it; shild false is
-        /// used for inherited children so online is not lowered.
+        /// Removes the rule for an exited PID from the first node that lists it; holdsSlot false
+        /// is used for inherited children so online is not lowered.
         /// </summary>
-        public static void DeleteProxy(int pid, object obj,bool shild)
+        public static void DeleteProxy(int pid, object obj,bool holdsSlot)
         {
             Form1 form1 = obj as Form1;
             lock (Node._lock)
@@ -257,7 +257,7 @@ namespace TELVANO
                             if (task.Result)
                             {
                                 // Counts change only when the native removal succeeds.
-                                if(shild) node.online--;
+                                if(holdsSlot) node.online--;
                                 node.pid.Remove(pid);
 
                                 Console.WriteLine("删除代理结果: : " + true.ToString());
