@@ -162,7 +162,7 @@ namespace TELVANO
                     {
                         // true marks a listed program: AssignToNode gives it a slot of its own if it
                         // is not a child of a served PID.
-                        var isChild = Task.Run(() => AssignToNode(process.Key, form1,true));
+                        _ = Task.Run(() => AssignToNode(process.Key, form1,true));
                         Console.WriteLine($"匹配的新进程: {process.Value}, PID: {process.Key}");
                         continue;
                     }
@@ -172,7 +172,7 @@ namespace TELVANO
                         {
                             // Unlisted processes are checked too, but only get a proxy when their
                             // parent is already on a node.
-                            var isChild = Task.Run(() => AssignToNode(process.Key, form1,false));
+                            _ = Task.Run(() => AssignToNode(process.Key, form1,false));
                         }
                         catch (Exception ex)
                         {
@@ -256,7 +256,7 @@ namespace TELVANO
             List<Node> nodes = Node.Parse(inputData);
 
             Node node = new Node();
-            string serializedData = node.Serialize(nodes, form1.listView2);
+            node.Serialize(nodes, form1.listView2);
 
             Node.RefreshListViews1(form1.listView1);
             Node.RefreshListViews2(form1.listView2);
@@ -286,10 +286,10 @@ namespace TELVANO
 
 
         /// <summary>
-        /// Runs on the thread pool and returns true only when childpid was found under a served PID
+        /// Runs on the thread pool and returns true only when childPid was found under a served PID
         /// and handed to ApplyProxy with that node.
         /// </summary>
-        public static bool AssignToNode(int childpid, object form1,bool isListed)
+        public static bool AssignToNode(int childPid, object form1,bool isListed)
         {
             // Enumerates a copy of the node list taken before the lock, so removals elsewhere do
             // not break this loop.
@@ -303,16 +303,12 @@ namespace TELVANO
                     if (node.pid != null)
 
                     {
-                        var ks = new ConcurrentBag<int>();
                         {
-                            foreach (var pid in node.pid)
+                            foreach (var parentPid in node.pid)
                             {
-                                int parentPid = pid;
-                                int childPid = childpid;
                                 // Each check is a WMI query, so the cost grows with the number of
                                 // served PIDs.
-                                var result = IsChildProcess(parentPid, childPid);
-                                if (result)
+                                if (IsChildProcess(parentPid, childPid))
                                 {
                                     Console.WriteLine($"Process {childPid} is a child of process {parentPid}.");
                                     try
@@ -325,7 +321,7 @@ namespace TELVANO
                                     }
                                     catch (Exception wc)
                                     {
-                                        Console.WriteLine("添加代理错误" + childpid.ToString() + wc.ToString());
+                                        Console.WriteLine("添加代理错误" + childPid.ToString() + wc.ToString());
                                     }
 
                                     found = true;
@@ -348,7 +344,7 @@ namespace TELVANO
             // which picks a free slot; with an empty node list nothing is applied.
             if (isListed && existingNodesCopy.Count > 0)
             {
-                _ = Task.Run(() => SK5Process.ApplyProxy(childpid, form1, null));
+                _ = Task.Run(() => SK5Process.ApplyProxy(childPid, form1, null));
             }
 
             return found;

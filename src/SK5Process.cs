@@ -252,7 +252,6 @@ namespace TELVANO
                         if (node.pid.Contains(pid))
                         {
 
-                            Win32Exception win32Exception = new Win32Exception("新退出进程PID:" + pid);
                             var task = Task.Run(() => DelteProxy(pid));
                             if (task.Result)
                             {
