@@ -32,8 +32,6 @@ namespace TELVANO
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
             //创建桌面快捷方式
             string desktopPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
             string shortcutLocation = Path.Combine(desktopPath, "SYVOLIA.lnk");
