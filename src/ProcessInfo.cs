@@ -8,7 +8,7 @@ namespace TELVANO
         /// <summary>
         /// 返回进程的程序完整路径；进程已退出时返回 null。
         /// </summary>
-        public static string GetProcessName(int pid)
+        public static string GetProcessPath(int pid)
         {
             try
             {

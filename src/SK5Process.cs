@@ -189,7 +189,7 @@ namespace TELVANO
                                         found = true;
                                         // Stores the program's full path once in
                                         // Form1.form1_fullPath.
-                                        string fullPath = ProcessInfo.GetProcessName(pid);
+                                        string fullPath = ProcessInfo.GetProcessPath(pid);
                                         if(fullPath != null && Form1.form1_fullPath != null)
                                         {
                                             if (!Form1.form1_fullPath.Contains(fullPath))
